@@ -426,10 +426,22 @@ public class HexagonController : MonoBehaviour {
 		return false;		
 	}
 
+	void OnMouseDown()
+	{
+		mouseDown = true;
+		actionTime = Time.realtimeSinceStartup;
+	}
+
 	void OnMouseUpAsButton()
 	{
 		if(PlayerController.instance == null)
 			return;
-		PlayerController.instance.ActionRequest(this);
+		// A long press on a cell the hero could step to makes him try it with his sword.
+		bool longTap = mouseDown && Time.realtimeSinceStartup - actionTime > field.longTapTimeout;
+		mouseDown = false;
+		if(longTap && CanTry() && PlayerController.instance.IsReadyForAction() && PlayerController.instance.IsCellReachable(this))
+			PlayerController.instance.SetTrying(this);
+		else
+			PlayerController.instance.ActionRequest(this);
 	}
 }

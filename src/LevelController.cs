@@ -140,9 +140,9 @@ public class LevelController : MonoBehaviour {
 	/// </summary>
 	/// <param name="cell">Cell</param>
 	public void OnCellTry (HexagonController cell) {
-		// Only probes of abyss cells count, and only while the hero stands off solid ground;
+		// Only probes of ice cells count, and only while the hero stands off solid ground;
 		// standing on ground resets the counter in OnCellStep.
-		if (cell.floorType == HexagonController.FloorType.Abyss && PlayerController.instance.cell.floorType != HexagonController.FloorType.Ground) {
+		if (cell.floorType == HexagonController.FloorType.Ice && PlayerController.instance.cell.floorType != HexagonController.FloorType.Ground) {
 			if (cell.damageStepChance > 0) {
 				currentTryes++;
 			}
@@ -180,7 +180,7 @@ public class LevelController : MonoBehaviour {
 	/// </summary>
 	/// <param name="cell">Cell</param>
 	public void OnCellStep (HexagonController cell) {
-		if (cell.floorType == HexagonController.FloorType.Abyss) {
+		if (cell.floorType == HexagonController.FloorType.Ice) {
 			currentSteps++;
 			// calculates luck
 			if (cell.hp <= cell.damageStep) {

@@ -5,7 +5,7 @@ public class NextLevel : MonoBehaviour {
 	
 	// Use this for initialization
 	
-	void OnStart()
+	void Start()
 	{
 		string nextLevelName = LevelController.NextLevel(LevelController.instance.id);
 		

@@ -268,7 +268,7 @@ public class PlayerController : MonoBehaviour {
 			if (cell.poiType.Length > 0) {
 				bool find = false;
 				foreach (HexagonController.PoiType poi in cell.poiType) {
-					if (poi == HexagonController.PoiType.Spawn) {
+					if (poi == HexagonController.PoiType.Start) {
 						// This is our new spawn point!
 						spawnCell = cell;
 						find = true;
