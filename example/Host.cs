@@ -40,10 +40,11 @@ public static class Host {
 	public static IEnumerable<string> Command (params string[] words) {
 		string name = words.Length > 1 ? words[1] : "";
 		GameObject target = GameObject.Find (name);
+		float seconds;
 		if (words[0] == "load" && words.Length == 2) {
 			Application.LoadLevel (name);
-		} else if (words[0] == "wait" && words.Length == 2) {
-			Wait (float.Parse (name, CultureInfo.InvariantCulture));
+		} else if (words[0] == "wait" && words.Length == 2 && float.TryParse (name, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
+			Wait (seconds);
 		} else if (words[0] == "gizmos") {
 			Engine.Broadcast ("OnDrawGizmos");
 		} else if (words[0] != "tap" && words[0] != "hold" && words[0] != "set" && words[0] != "show" || words.Length < 2) {

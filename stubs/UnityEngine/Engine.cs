@@ -30,11 +30,14 @@ namespace UnityEngine {
 
 		/// <summary>Keeps a game object out of the scene, as a prefab asset: not found, not updated.</summary>
 		public static void KeepAsPrefab (GameObject go) {
-			go.prefab = true;
+			objects.Remove (go);
+			foreach (Transform child in go.transform.children) {
+				KeepAsPrefab (child.gameObject);
+			}
 		}
 
 		internal static IEnumerable<GameObject> Live () {
-			return objects.Where (go => !go.prefab).ToList ();
+			return objects.ToList ();
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours () {

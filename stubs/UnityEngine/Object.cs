@@ -82,7 +82,7 @@ namespace UnityEngine {
 
 	public sealed class GameObject : Object {
 		internal List<Component> components = new List<Component> ();
-		internal bool kept, prefab;
+		internal bool kept;
 		public Transform transform { get; private set; }
 
 		public GameObject () : this ("New Game Object") {
