@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A field's stack of objects; nothing uses its members yet.
+/// Held by FieldController.stack; nothing calls a member of it.
 /// </summary>
 public class StackObject : MonoBehaviour {
 }
