@@ -36,12 +36,9 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static IEnumerable<GameObject> Live () {
-			return objects.ToList ();
-		}
-
-		static IEnumerable<MonoBehaviour> Behaviours () {
-			return Live ().SelectMany (go => go.GetComponents<MonoBehaviour> ()).ToList ();
+		// A copy, so that callbacks may add and destroy objects while it is walked.
+		static List<MonoBehaviour> Behaviours () {
+			return objects.SelectMany (go => go.GetComponents<MonoBehaviour> ()).ToList ();
 		}
 
 		/// <summary>Calls a parameterless method by name, private too; an exception is logged and the caller goes on.</summary>
@@ -72,7 +69,7 @@ namespace UnityEngine {
 		public static void Frame (float deltaTime) {
 			Time.deltaTime = Time.smoothDeltaTime = deltaTime;
 			Flush ();
-			List<MonoBehaviour> all = Behaviours ().ToList ();
+			List<MonoBehaviour> all = Behaviours ();
 			foreach (MonoBehaviour b in all) {
 				if (b.enabled && !b.destroyed && started.Add (b)) {
 					Call (b, "Start");

@@ -45,10 +45,8 @@ namespace UnityEngine {
 			GameObject copy = Engine.CloneTree (source, map);
 			copy.name = source.name + "(Clone)";
 			copy.transform.position = position;
-			foreach (KeyValuePair<object, object> pair in map.ToList ()) {
-				if (pair.Value is MonoBehaviour) {
-					Engine.Call ((MonoBehaviour)pair.Value, "Awake");
-				}
+			foreach (MonoBehaviour b in map.Values.OfType<MonoBehaviour> ()) {
+				Engine.Call (b, "Awake");
 			}
 			return original is GameObject ? copy : (Object)map[original];
 		}
@@ -71,7 +69,7 @@ namespace UnityEngine {
 		}
 
 		public static Object[] FindObjectsOfType (Type type) {
-			List<Component> found = Engine.Live ().SelectMany (go => go.components).Where (c => type.IsInstanceOfType (c)).ToList ();
+			List<Component> found = Engine.objects.SelectMany (go => go.components).Where (c => type.IsInstanceOfType (c)).ToList ();
 			Object[] result = (Object[])Array.CreateInstance (type, found.Count);
 			for (int i = 0; i < found.Count; i++) {
 				result[i] = found[i];
@@ -157,7 +155,7 @@ namespace UnityEngine {
 		}
 
 		public static GameObject Find (string name) {
-			return Engine.Live ().FirstOrDefault (go => go.name == name);
+			return Engine.objects.FirstOrDefault (go => go.name == name);
 		}
 	}
 
