@@ -351,7 +351,7 @@ public class HexagonController : MonoBehaviour {
 			SetDamage(damageStepChance, damageStep, randStep);	
 
 			//sound
-			float shift = 100/field.trySounds.Length;
+			float shift = field.trySounds.Length > 0 ? 100/field.trySounds.Length : 0;
 			AudioClip sound = null;
 			// Keeps the last clip whose threshold fits, so a higher step chance picks a later
 			// sound.

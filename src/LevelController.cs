@@ -161,7 +161,9 @@ public class LevelController : MonoBehaviour {
 	public void OnFall () {
 		gameOverFall = true;
 		PlayerController.instance.die = true;
-		PlayerController.instance.animator.SetBool("Fall", true);
+		if (PlayerController.instance.animator != null) {
+			PlayerController.instance.animator.SetBool("Fall", true);
+		}
 		// The delay lets the fall animation play before the game-over screen covers it.
 		Invoke("ShowGameOver", 3f);
 	}

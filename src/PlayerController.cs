@@ -246,8 +246,10 @@ public class PlayerController : MonoBehaviour {
 			// Moves only when nearly facing the target, so the hero turns in place first.
 			if (Mathf.Abs (angleDelta) < (angularSpeed * Time.deltaTime / 2f)) {
 				Utils.MoveTransformToPoint (transform, speed, Utils.position2D (cell.transform), Time.smoothDeltaTime);
-				animator.SetFloat ("Turning", 0f);
-			} else {
+				if (animator != null) {
+					animator.SetFloat ("Turning", 0f);
+				}
+			} else if (animator != null) {
 				animator.SetFloat ("Turning", angleDelta);
 			}
 		} else if (animator != null) {

@@ -11,8 +11,7 @@ public class Socks : MonoBehaviour {
 		print(scale);
 		
 		transform.localScale = new Vector3(1, scale, 1);
-		// The meter shrinks toward y=0 as tries run out: at scale 1 it sits at start, at scale 0
-		// at zero.
+		// The meter grows as tries are used: at scale 0 it sits at start, at scale 1 at zero.
 		transform.localPosition = new Vector3(transform.localPosition.x, start.localPosition.y + scale*(0 - start.localPosition.y), transform.localPosition.z);
 	}
 }

@@ -7,12 +7,12 @@ using Xunit;
 
 /// <summary>The game as the example runs it: Menu loaded, commands typed, what the stand-ins report kept.</summary>
 public class Game : IDisposable {
-	protected StringWriter output = new StringWriter ();
+	protected StringWriter output = new StringWriter (), errors = new StringWriter ();
 	TextWriter stdout = Console.Out, stderr = Console.Error;
 
 	public Game () {
 		Console.SetOut (output);
-		Console.SetError (TextWriter.Null);
+		Console.SetError (errors);
 		Engine.Reset ();
 		Host.Start ();
 	}
@@ -102,6 +102,13 @@ public class Jobs : Game {
 		Assert.False (Get<GuiScreen> ("FallScreen").show);
 		Run ("wait 3");
 		Assert.True (Get<GuiScreen> ("FallScreen").show);
+
+		// A hero without an Animator walks, steps and falls all the same.
+		Level ("Map001", "set 1:0 hp 5", "set 1:0 damageStepChance 100", "set 1:0 randStep 0");
+		Get<PlayerController> ("Hero").animator = null;
+		Run ("tap 1:0", "wait 4");
+		Assert.True (Get<GuiScreen> ("FallScreen").show);
+		Assert.DoesNotContain ("Exception", errors.ToString ());
 	}
 
 	[Fact]
