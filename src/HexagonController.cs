@@ -73,16 +73,16 @@ public class HexagonController : MonoBehaviour {
 							 pos,
 				                 field.icons.GetValue((int)floorType) + ".png", true);
 					
-				foreach(PoiType name in poiType)
+				foreach(PoiType poi in poiType)
 				{
-					if(name == PoiType.Start)
+					if(poi == PoiType.Start)
 					{
 						pos.z -= 0.1f;
 						Gizmos.DrawIcon (
 						                 pos,
 						                 "start.png", true);
 					}
-					if(name == PoiType.Finish)
+					if(poi == PoiType.Finish)
 					{
 						pos.z -= 0.1f;
 						Gizmos.DrawIcon (
@@ -90,7 +90,7 @@ public class HexagonController : MonoBehaviour {
 						                 "finish.png", true);
 					}
 					
-					if(name == PoiType.HiddenObject)
+					if(poi == PoiType.HiddenObject)
 					{
 						pos.z -= 0.1f;
 						Gizmos.DrawIcon (
@@ -98,7 +98,7 @@ public class HexagonController : MonoBehaviour {
 						                 "hidden.png", true);
 					}
 					
-					if(name == PoiType.NoWay)
+					if(poi == PoiType.NoWay)
 					{
 						pos.z -= 0.1f;
 						Gizmos.DrawIcon (
@@ -154,12 +154,12 @@ public class HexagonController : MonoBehaviour {
 		blinkTime = Time.realtimeSinceStartup;
 	}
 	
-	public void HighLightColor(Color Color, bool frontLight)
+	public void HighLightColor(Color color, bool frontLight)
 	{
 		this.frontLight = frontLight;
 		
 		SpriteRenderer sr = GetComponent<SpriteRenderer>();
-		sr.color = Color;
+		sr.color = color;
 		
 		backLightTime = Time.realtimeSinceStartup;
 	}
@@ -389,9 +389,9 @@ public class HexagonController : MonoBehaviour {
 	{
 		bool has = true;
 
-		foreach(PoiType name in poiType)
+		foreach(PoiType poi in poiType)
 		{
-			if(name == PoiType.NoWay)
+			if(poi == PoiType.NoWay)
 			{
 				has = false;
 				break;
