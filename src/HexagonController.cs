@@ -71,7 +71,7 @@ public class HexagonController : MonoBehaviour {
 			{
 				Gizmos.DrawIcon (
 							 pos,
-				                 field.icons.GetValue((int)floorType) + ".png", true);
+				                 field.icons[(int)floorType] + ".png", true);
 					
 				foreach(PoiType poi in poiType)
 				{
@@ -375,7 +375,7 @@ public class HexagonController : MonoBehaviour {
 
 			//vibration
 			if(damageStepChance > 0 && Utils.PlayerPrefsGetBool("enable_vibration", true)) 
-				Vibrate.VibratePlain((long)(10*damageStepChance));
+				Vibrate.VibratePlain(10*damageStepChance);
 			//vibration
 		}
 	}

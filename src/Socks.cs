@@ -7,7 +7,7 @@ public class Socks : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// A limitTryes of 0 gives a non-finite scale.
-		float scale = (float)LevelController.instance.currentTryes / (float)LevelController.instance.limitTryes;
+		float scale = (float)LevelController.instance.currentTryes / LevelController.instance.limitTryes;
 		print(scale);
 		
 		transform.localScale = new Vector3(1, scale, 1);

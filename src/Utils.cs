@@ -36,7 +36,7 @@ public class Utils : MonoBehaviour {
 			int value = PlayerPrefs.GetInt (id);
 			print (value > 0);
 			// Any positive stored value reads as true; zero and negatives read as false.
-			return value > 0 ? true : false;
+			return value > 0;
 		} else {
 			print ("No such id");
 			return def;
