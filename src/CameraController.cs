@@ -178,8 +178,7 @@ public class CameraController : MonoBehaviour {
 				step = step.normalized * speed * delta;
 			}
 			
-			Vector3 destination = Transform().position + step;
-			Transform().position = destination;
+			Transform().position += step;
 		}
 	}
 	

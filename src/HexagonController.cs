@@ -127,10 +127,9 @@ public class HexagonController : MonoBehaviour {
 	
 	public void SetSize()
 	{
-		for(int i = 0; i<6; i++)
+		for(int i = 0; i<points.Length; i++)
 		{
-			int d= i*60;
-			float angle = d * Mathf.Deg2Rad;
+			float angle = i * 60 * Mathf.Deg2Rad;
 
 			// Gives six vertices at 60° steps, with radius size, for a flat-topped hexagon.
 			points[i] = new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * size;
@@ -215,9 +214,7 @@ public class HexagonController : MonoBehaviour {
 	/// </summary>
 	public float BlinkFunction(float max, float current)
 	{
-		float alpha = current*Mathf.PI/max;
-		
-		return Mathf.Sin(alpha);
+		return Mathf.Sin(current*Mathf.PI/max);
 	}
 	
 	/// <summary>
@@ -225,9 +222,7 @@ public class HexagonController : MonoBehaviour {
 	/// </summary>
 	public float BackLightFunction(float max, float current)
 	{
-		float alpha = current*Mathf.PI/max/2;
-		
-		return Mathf.Cos(alpha);
+		return Mathf.Cos(current*Mathf.PI/max/2);
 	}
 	
 	public void SetDamage(int chance, int damage, int rand)

@@ -262,8 +262,7 @@ public class LevelController : MonoBehaviour {
 	/// <returns><c>true</c> if this instance is completed the specified id; otherwise, <c>false</c>.</returns>
 	/// <param name="id">Identifier</param>
 	public static bool IsCompleted (string id) {
-		string idCompleted = PREFIX_COMPLETED + id;
-		return Utils.PlayerPrefsGetBool (idCompleted, false);
+		return Utils.PlayerPrefsGetBool (PREFIX_COMPLETED + id, false);
 	}
 
 	/// <summary>

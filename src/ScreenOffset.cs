@@ -48,8 +48,7 @@ public class ScreenOffset : MonoBehaviour {
 		Vector3 pos = transform.position;
 		// Anchors to the parent, which must be the camera, not to the found camera.
 		Vector3 cameraPos = transform.parent.position;
-		Vector3 newPos = new Vector3 (cameraPos.x + width + xShift, cameraPos.y + height + yShift, pos.z);
-		transform.position = newPos;
+		transform.position = new Vector3 (cameraPos.x + width + xShift, cameraPos.y + height + yShift, pos.z);
 	}
 
 	private void Update () {

@@ -18,10 +18,9 @@ public class Utils : MonoBehaviour {
 	/// <param name="id">Identifier.</param>
 	/// <param name="value">If set to <c>true</c> value.</param>
 	public static void PlayerPrefsSetBool (string id, bool value) {
-		int result = value ? 1 : 0;
 		// Logs every write.
 		print ("Setting " + id + ": " + value);
-		PlayerPrefs.SetInt (id, result);
+		PlayerPrefs.SetInt (id, value ? 1 : 0);
 	}
 
 	/// <summary>
@@ -50,8 +49,7 @@ public class Utils : MonoBehaviour {
 	/// <param name="obj">Base object</param>
 	/// <param name="other">Second object</param>
 	public static Vector2 diff2D (Transform obj, Transform other) {
-		Vector2 retVal = new Vector2 (other.position.x - obj.position.x, other.position.y - obj.position.y);
-		return retVal;
+		return new Vector2 (other.position.x - obj.position.x, other.position.y - obj.position.y);
 	}
 
 	/// <summary>
@@ -132,7 +130,6 @@ public class Utils : MonoBehaviour {
 	/// <param name="point">Point.</param>
 	public static float angleTo (Vector2 point) {
 		// Measured counter-clockwise from +x in 0..360; e.g. (0, -1) gives 270.
-		float angle = (Mathf.Rad2Deg * Mathf.Atan2 (point.y, point.x) + 360F) % 360F;
-		return angle;
+		return (Mathf.Rad2Deg * Mathf.Atan2 (point.y, point.x) + 360F) % 360F;
 	}
 }
